@@ -9,7 +9,7 @@ using System.Threading;
 
 namespace Photon.Realtime
 {
-    public static class Relay
+    public class Relay
     {
         class Client
         {
@@ -28,31 +28,31 @@ namespace Photon.Realtime
             public readonly List<string> Buffered = new List<string>();
         }
 
-        static readonly object gate = new object();
-        static readonly List<Client> clients = new List<Client>();
-        static readonly Dictionary<string, Lobby> rooms = new Dictionary<string, Lobby>();
-        static int lastId;
+        readonly List<Client> clients = new List<Client>();
+        readonly Dictionary<string, Lobby> rooms = new Dictionary<string, Lobby>();
+        int lastId;
 
-        /// <summary>Listens on the port (0: a free one) in a background thread; returns the port.</summary>
+        /// <summary>A new relay on the port (0: a free one), served by background threads; returns the port.</summary>
         public static int Start(int port)
         {
             var listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();
+            var relay = new Relay();
             new Thread(() =>
             {
                 while (true)
                 {
                     var tcp = listener.AcceptTcpClient();
-                    new Thread(() => Serve(tcp)) { IsBackground = true }.Start();
+                    new Thread(() => relay.Serve(tcp)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
             return ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
-        static void Serve(TcpClient tcp)
+        void Serve(TcpClient tcp)
         {
             var client = new Client { Output = new StreamWriter(tcp.GetStream()) { AutoFlush = true } };
-            lock (gate)
+            lock (clients)
             {
                 client.Id = ++lastId;
                 clients.Add(client);
@@ -61,11 +61,11 @@ namespace Photon.Realtime
             {
                 var reader = new StreamReader(tcp.GetStream());
                 for (string line; (line = reader.ReadLine()) != null;)
-                    lock (gate)
+                    lock (clients)
                         Handle(client, line.Split('\t'));
             }
             catch (IOException) { }
-            lock (gate)
+            lock (clients)
             {
                 Leave(client);
                 clients.Remove(client);
@@ -73,7 +73,7 @@ namespace Photon.Realtime
             tcp.Close();
         }
 
-        static void Handle(Client client, string[] m)
+        void Handle(Client client, string[] m)
         {
             var room = client.Room;
             switch (m[0])
@@ -110,7 +110,7 @@ namespace Photon.Realtime
             }
         }
 
-        static void Join(Client client, Lobby room)
+        void Join(Client client, Lobby room)
         {
             room.Players.ForEach(p => Send(p, "entered", client.Id, client.Nick));
             client.InLobby = false;
@@ -121,7 +121,7 @@ namespace Photon.Realtime
             RoomsChanged();
         }
 
-        static void Leave(Client client)
+        void Leave(Client client)
         {
             var room = client.Room;
             client.InLobby = false;
@@ -135,12 +135,12 @@ namespace Photon.Realtime
             RoomsChanged();
         }
 
-        static void Others(Client client, params object[] parts) =>
+        void Others(Client client, params object[] parts) =>
             client.Room?.Players.Where(p => p != client).ToList().ForEach(p => Send(p, parts));
 
-        static string RoomList() => string.Join("\t", rooms.Keys.Prepend("rooms"));
+        string RoomList() => string.Join("\t", rooms.Keys.Prepend("rooms"));
 
-        static void RoomsChanged() => clients.Where(c => c.InLobby).ToList().ForEach(c => Send(c, RoomList()));
+        void RoomsChanged() => clients.Where(c => c.InLobby).ToList().ForEach(c => Send(c, RoomList()));
 
         static void Send(Client client, params object[] parts)
         {
