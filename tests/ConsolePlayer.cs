@@ -75,6 +75,5 @@ sealed class ConsolePlayer : IDisposable
     {
         if (!process.HasExited)
             process.Kill();
-        process.Dispose();
     }
 }
