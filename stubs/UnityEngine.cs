@@ -24,23 +24,19 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            var template = original as GameObject ?? (original as Component).gameObject;
+            var template = (original as Component).gameObject;
             var copy = new GameObject(template.name, parent);
             foreach (var component in template.components.Skip(1))
                 copy.AddComponent(component.GetType());
-            return original is GameObject ? copy as T : copy.components.First(c => c.GetType() == original.GetType()) as T;
+            return copy.GetComponent<T>();
         }
 
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject gameObject)
-            {
-                gameObject.destroyed = true;
-                PlayerLoop.roots.Remove(gameObject);
-                gameObject.transform.parent?.children.Remove(gameObject.transform);
-            }
-            else
-                (obj as Component).gameObject.components.Remove(obj as Component);
+            var gameObject = (GameObject)obj;
+            gameObject.destroyed = true;
+            PlayerLoop.roots.Remove(gameObject);
+            gameObject.transform.parent?.children.Remove(gameObject.transform);
         }
 
         public static T FindObjectOfType<T>() where T : Object => PlayerLoop.Components().OfType<T>().FirstOrDefault();
@@ -50,7 +46,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool destroyed;
-        public bool activeSelf { get; private set; } = true;
+        internal bool active = true;
         public Transform transform => (Transform)components[0];
 
         /// <summary>A new object of the loaded scene.</summary>
@@ -65,7 +61,7 @@ namespace UnityEngine
             parent?.children.Add(transform);
         }
 
-        public void SetActive(bool value) => activeSelf = value;
+        public void SetActive(bool value) => active = value;
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
@@ -266,7 +262,7 @@ namespace UnityEngine
             var list = new List<Component>();
             void Walk(GameObject o)
             {
-                if (!o.activeSelf)
+                if (!o.active)
                     return;
                 list.AddRange(o.components);
                 foreach (var child in o.transform.children.ToList())

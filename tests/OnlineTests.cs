@@ -1,11 +1,33 @@
+using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Photon.Realtime;
 using Xunit;
 
-public class OnlineTests
+public class OnlineTests : IDisposable
 {
+    readonly List<ConsolePlayer> players = new List<ConsolePlayer>();
+
+    ConsolePlayer Player(int port)
+    {
+        players.Add(new ConsolePlayer(port));
+        return players[^1];
+    }
+
+    public void Dispose() => players.ForEach(player => player.Dispose());
+
+    /// <summary>Alice and Bob connect, and the duel starts.</summary>
+    (ConsolePlayer alice, ConsolePlayer bob) Duel(int port)
+    {
+        ConsolePlayer alice = Player(port), bob = Player(port);
+        alice.Connect("Alice");
+        bob.Connect("Bob");
+        Play(alice, bob);
+        return (alice, bob);
+    }
+
     /// <summary>Alice makes the room, Bob joins it from his lobby, Alice starts the duel.</summary>
     static void Play(ConsolePlayer alice, ConsolePlayer bob)
     {
@@ -23,7 +45,7 @@ public class OnlineTests
     [Fact]
     public void NameAndConnectOpensTheLobby()
     {
-        using var player = new ConsolePlayer(Relay.Start(0));
+        var player = Player(Relay.Start(0));
         player.Do("click ToEnterName");
         player.Do("click OnClickConnect");
         Thread.Sleep(200);
@@ -35,7 +57,7 @@ public class OnlineTests
     public void LobbyCreatesListsAndJoinsRoomsThenStartsTheDuel()
     {
         int port = Relay.Start(0);
-        using ConsolePlayer alice = new ConsolePlayer(port), bob = new ConsolePlayer(port), carol = new ConsolePlayer(port);
+        ConsolePlayer alice = Player(port), bob = Player(port), carol = Player(port);
         alice.Connect("Alice");
         bob.Connect("Bob");
         carol.Connect("Carol");
@@ -68,11 +90,7 @@ public class OnlineTests
     [Fact]
     public void DuelScoresStrikesAndEndsWithAWinner()
     {
-        int port = Relay.Start(0);
-        using ConsolePlayer alice = new ConsolePlayer(port), bob = new ConsolePlayer(port);
-        alice.Connect("Alice");
-        bob.Connect("Bob");
-        Play(alice, bob);
+        var (alice, bob) = Duel(Relay.Start(0));
         Assert.Contains("OnlineGameManager: 2\n", alice.Do("wait 1"));
         alice.Do("wait 2");
         bob.Do("wait 3");
@@ -120,11 +138,7 @@ public class OnlineTests
     [Fact]
     public void RestartNeedsBothPlayersThenStartsAgainFromZero()
     {
-        int port = Relay.Start(0);
-        using ConsolePlayer alice = new ConsolePlayer(port), bob = new ConsolePlayer(port);
-        alice.Connect("Alice");
-        bob.Connect("Bob");
-        Play(alice, bob);
+        var (alice, bob) = Duel(Relay.Start(0));
         alice.Do("wait 3");
         alice.Do("key " + alice.Shown());
         Assert.Contains("restartText: Restart? 1/2\n", alice.Do("click RestartGame"));
@@ -142,10 +156,7 @@ public class OnlineTests
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
-        using ConsolePlayer alice = new ConsolePlayer(port), bob = new ConsolePlayer(port);
-        alice.Connect("Alice");
-        bob.Connect("Bob");
-        Play(alice, bob);
+        var (alice, bob) = Duel(port);
         Assert.StartsWith("== MainMenu", bob.Do("click QuitandDisconnect"));
         alice.Until("== Lobby");
         Assert.StartsWith("== MainMenu", bob.Do("scene OnlineGame"));
