@@ -17,10 +17,10 @@ namespace Photon.Realtime
             public string Nick;
             public StreamWriter Output;
             public bool InLobby;
-            public Lobby Room;
+            public RelayRoom Room;
         }
 
-        class Lobby
+        class RelayRoom
         {
             public string Name;
             public int MaxPlayers;
@@ -29,7 +29,7 @@ namespace Photon.Realtime
         }
 
         readonly List<Client> clients = new List<Client>();
-        readonly Dictionary<string, Lobby> rooms = new Dictionary<string, Lobby>();
+        readonly Dictionary<string, RelayRoom> rooms = new Dictionary<string, RelayRoom>();
         int lastId;
 
         /// <summary>A new relay on the port (0: a free one), served by background threads; returns the port.</summary>
@@ -87,7 +87,7 @@ namespace Photon.Realtime
                     Send(client, RoomList());
                     break;
                 case "create" when room == null && !rooms.ContainsKey(m[1]):
-                    Join(client, rooms[m[1]] = new Lobby { Name = m[1], MaxPlayers = int.Parse(m[2]) });
+                    Join(client, rooms[m[1]] = new RelayRoom { Name = m[1], MaxPlayers = int.Parse(m[2]) });
                     break;
                 case "join" when room == null && rooms.TryGetValue(m[1], out var target) && target.Players.Count < target.MaxPlayers:
                     Join(client, target);
@@ -110,7 +110,7 @@ namespace Photon.Realtime
             }
         }
 
-        void Join(Client client, Lobby room)
+        void Join(Client client, RelayRoom room)
         {
             room.Players.ForEach(p => Send(p, "entered", client.Id, client.Nick));
             client.InLobby = false;
