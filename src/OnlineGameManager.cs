@@ -640,8 +640,8 @@ if (!PhotonNetwork.IsConnected)
 
 
     /// <summary>
-    /// Each click adds one to the shared count. The second player's click reads the synced 1 and
-    /// makes 2, which restarts everyone.
+    /// Each click adds one to the count on every client, so two clicks at the same moment still
+    /// make 2. Each client restarts when its count reaches 2.
     /// </summary>
     public void RestartGame()
     {
@@ -649,13 +649,18 @@ if (!PhotonNetwork.IsConnected)
         RestartButton.gameObject.SetActive(false);
 
         // Increment the restart count
-        restartCount++;
-        photonView.RPC("SyncRestartCount", RpcTarget.AllBuffered, restartCount);
+        photonView.RPC("AddRestart", RpcTarget.All);
+    }
+
+    [PunRPC]
+    private void AddRestart()
+    {
+        SyncRestartCount(restartCount + 1);
 
         // Check if both players have pressed the restart button
         if (restartCount >= 2)
         {
-            photonView.RPC("StartGame", RpcTarget.AllBuffered);
+            StartGame();
         }
     }
 

@@ -64,11 +64,12 @@ namespace Photon.Pun
             if (!PhotonNetwork.IsConnected)
                 return;
             bool here = target == RpcTarget.MasterClient && PhotonNetwork.IsMasterClient;
-            if (here || target == RpcTarget.All || target == RpcTarget.AllBuffered)
-                Invoke(methodName, parameters);
+            // Sent first, then run here, so the others get it before any call that it makes.
             if (!here)
                 PhotonNetwork.Send(new object[] { "rpc", target, methodName }.Concat(parameters.Select(p =>
                     p is int ? "i" + p : p is bool ? "b" + p : "s" + p)).ToArray());
+            if (here || target == RpcTarget.All || target == RpcTarget.AllBuffered)
+                Invoke(methodName, parameters);
         }
 
         /// <summary>Runs the [PunRPC] method of that name on the components of this view's object.</summary>

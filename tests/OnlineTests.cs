@@ -40,6 +40,7 @@ public class OnlineTests : IDisposable
         alice.Until("playButton: button");
         Assert.StartsWith("== OnlineGame", alice.Do("click OnClickPlayButton"));
         bob.Until("== OnlineGame");
+        Thread.Sleep(200); // Bob's start reaches Alice.
     }
 
     [Fact]
