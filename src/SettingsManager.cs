@@ -13,8 +13,7 @@ public class SettingsManager : MonoBehaviour
     {
         if(PlayerPrefs.HasKey("TimeSliderValue"))
         {
-            float timeValue = PlayerPrefs.GetFloat("TimeSliderValue");
-            timeSlider.value = timeValue;
+            timeSlider.value = PlayerPrefs.GetFloat("TimeSliderValue");
         }
         else
         {
