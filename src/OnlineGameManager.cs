@@ -550,15 +550,15 @@ if (!PhotonNetwork.IsConnected)
     }
 
     [PunRPC]
-    private void SyncHostScore(int score)
+    private void SyncHostScore(int hostScore)
     {
-        HostScore = score;
+        HostScore = hostScore;
     }
 
     [PunRPC]
-    private void SyncPlayerScore(int score)
+    private void SyncPlayerScore(int playerScore)
     {
-        PlayerScore = score;
+        PlayerScore = playerScore;
     }
 
     [PunRPC]
